@@ -151,17 +151,17 @@ public class MenuManager : MonoBehaviour
 	public void btnSoundOnOff()
 	{
 		bool b;
-		// Each press flips "pause" between 0 and 1. A value of 1 enables the listener and shows
+		// Each press flips "sound" between 0 and 1. A value of 1 enables the listener and shows
 		// the enabled sprite.
-		if (PlayerPrefs.GetInt("pause") == 0)
+		if (PlayerPrefs.GetInt("sound") == 0)
 		{
-			PlayerPrefs.SetInt("pause", 1);
+			PlayerPrefs.SetInt("sound", 1);
 			b = true;
 			ImageSoundButton.sprite = SoundEnabled;
 		}
 		else
 		{
-			PlayerPrefs.SetInt("pause", 0);
+			PlayerPrefs.SetInt("sound", 0);
 			b = false;
 			ImageSoundButton.sprite = SoundDisabled;
 		}
