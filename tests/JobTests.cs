@@ -33,27 +33,36 @@ public class JobTests
 	static TransmissionBihaviour Tachometer => Engine.objects.Select(o => o.GetComponent<TransmissionBihaviour>()).First(t => t != null && t.gameObject.activeSelf);
 	static string Gear => Tachometer.textGear.text;
 
+	// Runs frames until done, for at most a minute of game time
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; !done(); i++)
+		{
+			Assert.True(i < 3600, "still waiting after a minute of game time");
+			Engine.Frame();
+		}
+	}
 	// Holds the pedal from 4.5 s (into the speedometer's green zone at green) and runs to green
 	static void Launch(bool pedal = true)
 	{
 		Engine.Run(4.5f);
 		if (pedal) Press("Speedometr", "PressDown");
-		while (!Obj("Green").activeSelf) Engine.Frame();
+		Until(() => Obj("Green").activeSelf);
 		Engine.Run(0.1f);
 	}
 	// Shifts up each time the needle is in the zone, until a panel shows
 	static void Race(ZoneType zone)
 	{
 		Launch();
-		while (!GameBihaviour.instance.panelWin.activeSelf && !GameBihaviour.instance.panelLose.activeSelf)
+		Until(() =>
 		{
-			Engine.Frame();
 			if (Tachometer.GetZone() == zone) Press("Player", "GeerUp");
-		}
+			return GameBihaviour.instance.panelWin.activeSelf || GameBihaviour.instance.panelLose.activeSelf;
+		});
 	}
 	static void ShiftIn(ZoneType zone)
 	{
-		while (Tachometer.GetZone() != zone || Tachometer.k <= 0.3f) Engine.Frame();
+		Until(() => Tachometer.GetZone() == zone && Tachometer.k > 0.3f);
 		Press("Player", "GeerUp");
 	}
 
@@ -213,14 +222,14 @@ public class JobTests
 		Open("Game");
 		int red = 0, yellow = 0;
 		bool wasRed = false, wasYellow = false;
-		while (!Obj("Green").activeSelf)
+		Until(() =>
 		{
-			Engine.Frame();
 			if (Obj("Red").activeSelf && !wasRed) red++;
 			if (Obj("Yellow").activeSelf && !wasYellow) yellow++;
 			wasRed = Obj("Red").activeSelf;
 			wasYellow = Obj("Yellow").activeSelf;
-		}
+			return Obj("Green").activeSelf;
+		});
 		Assert.Equal((3, 3), (red, yellow));
 	}
 
@@ -246,7 +255,7 @@ public class JobTests
 		ShiftIn(ZoneType.green);
 		Assert.Equal("2", Gear);
 		Assert.Equal("In best time!", Get<Text>("Message").text);
-		while (Gear != "5") ShiftIn(ZoneType.green);
+		for (int i = 3; i <= 5; i++) ShiftIn(ZoneType.green);
 		Assert.Equal("TachometerEnd", Tachometer.name);
 		Assert.False(Obj("Tachometer0").activeSelf);
 		Engine.Run(3);
