@@ -25,7 +25,8 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
 	else Console.WriteLine("no object shown as " + words[0]);
 }
 
-// The renderer's part: each text and picture shown, with a picture's place and angle where set
+// The renderer's and the speakers' part: each text and picture shown, with a picture's place and
+// angle where set, and each listener and sound
 static void Show()
 {
 	Console.WriteLine("-- " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -38,5 +39,7 @@ static void Show()
 			Console.WriteLine(path + "[" + image.sprite.name + "]"
 				+ (o.transform.position.x != 0 ? " x=" + o.transform.position.x.ToString("0") : "")
 				+ (o.transform.rotation.eulerAngles.z != 0 ? " angle=" + o.transform.rotation.eulerAngles.z.ToString("0") : ""));
+		if (o.GetComponent<AudioListener>() is AudioListener listener) Console.WriteLine(path + "listener " + (listener.enabled ? "on" : "off"));
+		if (o.GetComponent<AudioSource>() is AudioSource audio) Console.WriteLine(path + "sound " + (audio.enabled ? "on" : "off") + ", pitch " + audio.pitch.ToString("0.00"));
 	}
 }
