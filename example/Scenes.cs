@@ -25,10 +25,9 @@ public static class Scenes
 		menu.PopupOptions = Make("PopupOptions", null, false);
 		menu.TextLoading = Label("TextLoading", "Loading...", null, false).gameObject;
 		menu.TextLoadingLevel = Label("TextLoadingLevel", "Loading level...", null, false).gameObject;
-		menu.SoundEnabled = new Sprite { name = "sound on" };
-		menu.SoundDisabled = new Sprite { name = "sound off" };
 		menu.ImageSoundButton = Picture("btnSound", "sound on", null);
-		menu.ImageSoundButton.sprite = menu.SoundEnabled;
+		menu.SoundEnabled = menu.ImageSoundButton.sprite;
+		menu.SoundDisabled = new Sprite { name = "sound off" };
 		menu.PanelLevels = Make("PanelLevels", menu.PopupLevels);
 		var button = Make("btnLevel1", menu.PanelLevels).AddComponent<LevelButton>();
 		button.LevelNumber = 1;

@@ -33,7 +33,8 @@ namespace UnityEngine
 		public static void Load(string name)
 		{
 			bool first = scene == null;
-			foreach (var o in objects.Where(o => !Root(o).kept).ToList()) Remove(o);
+			objects.RemoveAll(o => !Root(o).kept);
+			timers.RemoveAll(t => !objects.Contains(t.behaviour.gameObject));
 			scene = name;
 			scenes[name]();
 			Wake();
