@@ -138,8 +138,8 @@ public class PlayerBihaviour : MonoBehaviour {
     public void GeerUp()
     {
         
-        // Shifting needs k above 0.3, so tapping early in a gear does nothing.
-        if (currGeer<countGeer-1 && k>0.3f)
+        // Shifting needs k above 0.3, so tapping early in a gear or after the finish does nothing.
+        if (state!=3 && currGeer<countGeer-1 && k>0.3f)
         {
             // The zone is read before the last-gear swap replaces scriptTransmission.
             ZoneType typeZone = scriptTransmission.GetZone();

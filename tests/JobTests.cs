@@ -302,7 +302,11 @@ public class JobTests
 		Open("Menu");
 		Press("MenuManager", "btnStart");
 		Press("btnLevel1", "OnClick");
-		Race(ZoneType.end);
+		Launch();
+		Until(() => Obj("PlayerMarker").transform.position.x == 300);
+		Press("Player", "GeerUp");
+		Assert.Equal("1", Gear);
+		Until(() => GameBihaviour.instance.panelWin.activeSelf || GameBihaviour.instance.panelLose.activeSelf);
 		Assert.True(GameBihaviour.instance.panelLose.activeSelf);
 		Assert.Equal(0, PlayerPrefs.GetInt("levelStars1"));
 		Press("btnMenu", "Load", "Menu");
