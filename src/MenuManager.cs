@@ -133,10 +133,12 @@ public class MenuManager : MonoBehaviour
 		if (PlayerPrefs.GetInt("sound") == 1)
 		{
 			CameraAudioListener.enabled = true;
+			ImageSoundButton.sprite = SoundEnabled;
 		}
 		else
 		{
 			CameraAudioListener.enabled = false;
+			ImageSoundButton.sprite = SoundDisabled;
 		}
 	}
 	// Загрузка звезд для всех кнопок уровней

@@ -131,6 +131,7 @@ public class JobTests
 		SceneManager.LoadScene("Menu");
 		Engine.Frame();
 		Assert.False(Get<AudioListener>("Main Camera").enabled);
+		Assert.Equal("sound off", Get<Image>("btnSound").sprite.name);
 		Press("MenuManager", "btnSoundOnOff");
 		Assert.True(Get<AudioListener>("Main Camera").enabled);
 		Assert.Equal("sound on", Get<Image>("btnSound").sprite.name);
