@@ -118,7 +118,7 @@ public class MenuManager : MonoBehaviour
 			LevelButtons[0] = LevelButton.GetComponent<LevelButton>();
 			for (int i = 2; i <= LevelMax; i++)
 			{
-				GameObject GO = Instantiate(LevelButton) as GameObject;
+				GameObject GO = Instantiate(LevelButton);
 				// Reparenting keeps the world transform, so local scale is reset to 1 below.
 				GO.transform.parent = PanelLevels.transform;
 				GO.name = "btnLevel" + i.ToString();
