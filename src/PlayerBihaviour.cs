@@ -153,7 +153,7 @@ public class PlayerBihaviour : MonoBehaviour {
                 scriptTransmission.gameObject.SetActive(true);
             }
             // Higher gears accelerate more slowly; the zone below can cut this further.
-            currAccelK = startAccelK*(1-(float)currGeer/(float)countGeer);
+            currAccelK = startAccelK*(1-(float)currGeer/countGeer);
             switch (typeZone)
             {
                 case ZoneType.grаy:
