@@ -35,7 +35,7 @@ public static class Scenes
 		button.TextLevelNumber = Label("Number", "1", button.gameObject);
 		button.ImageLock = Picture("Lock", "lock", button.gameObject).gameObject;
 		button.ImageStars = new GameObject[3];
-		for (int i = 0; i < 3; i++) button.ImageStars[i] = Picture("Star" + (i + 1), "star", button.gameObject, false).gameObject;
+		for (int i = 0; i < button.ImageStars.Length; i++) button.ImageStars[i] = Picture("Star" + (i + 1), "star", button.gameObject, false).gameObject;
 		menu.LevelButton = button.gameObject;
 
 		var music = Make("Music").AddComponent<SoundMenu>();
